@@ -1,0 +1,70 @@
+namespace Transformer.Properties {
+	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+	internal class Resources {
+		
+		private static global::System.Resources.ResourceManager resourceMan;
+		
+		private static global::System.Globalization.CultureInfo resourceCulture;
+		
+		internal Resources() {
+		}
+		
+		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static global::System.Resources.ResourceManager ResourceManager {
+			get {
+				if (object.ReferenceEquals(resourceMan, null)) {
+					global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Transformer.Properties.Resources", typeof(Resources).Assembly);
+					resourceMan = temp;
+				}
+				return resourceMan;
+			}
+		}
+		
+		[global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+		internal static global::System.Globalization.CultureInfo Culture {
+			get {
+				return resourceCulture;
+			}
+			set {
+				resourceCulture = value;
+			}
+		}
+
+		internal static string missionset1 {
+			get {
+				return ResourceManager.GetString("missionset1", resourceCulture);
+			}
+		}
+		
+		internal static string missionset2 {
+			get {
+				return ResourceManager.GetString("missionset2", resourceCulture);
+			}
+		}
+		
+		internal static string missionset3 {
+			get {
+				return ResourceManager.GetString("missionset3", resourceCulture);
+			}
+		}
+		
+		internal static string missionset4 {
+			get {
+				return ResourceManager.GetString("missionset4", resourceCulture);
+			}
+		}
+		
+		internal static string missionset5 {
+			get {
+				return ResourceManager.GetString("missionset5", resourceCulture);
+			}
+		}
+		
+		internal static string options {
+			get {
+				return ResourceManager.GetString("options", resourceCulture);
+			}
+		}
+	}
+}

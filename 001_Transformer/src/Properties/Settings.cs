@@ -1,0 +1,21 @@
+/*
+ * Exposes a single application settings object through Default;
+ * ApplicationSettingsBase.Synchronized wraps it so that access from several threads is serialized.
+ * No settings properties are declared here.
+ */
+namespace Transformer.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0." +
+        "0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+    }
+}
