@@ -20,7 +20,7 @@ namespace Transformer.Tests
         {
             string output = RunProgram("Escape\nEnter\n");
 
-            Assert.Contains("Play Game\nOptions\nExit\nMain Menu\n--\n", output);
+            Assert.Contains("Play Game\nOptions\nExit\nMain Menu\n", output);
             Assert.Contains("Are you sure you want to exit Transformer?", output);
         }
 

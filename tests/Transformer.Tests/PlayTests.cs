@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Transformer.Tests
+{
+    public class PlayTests : GameTest
+    {
+        /// <summary>Options as the options screen saves them, for the driver to read at start.</summary>
+        private void SetOptions(int numberPlayers, bool ai1, bool ai2)
+        {
+            string file = Path.Combine(Folder, "Content", "xml", "options.xml");
+            string options = File.ReadAllText(file)
+                .Replace("<NumberPlayers>1<", "<NumberPlayers>" + numberPlayers + "<")
+                .Replace("<AI1>False<", "<AI1>" + ai1 + "<")
+                .Replace("<AI2>True<", "<AI2>" + ai2 + "<");
+            File.WriteAllText(file, options);
+        }
+
+        /// <summary>Tries every way the ten chips of mission set 1 can lie until the mission is met.</summary>
+        private static void SolveCurrentMission(Board board)
+        {
+            List<Chip> chips = board.Chips.ToList();
+            int[] startFront = chips.Select(chip => chip.FrontColor).ToArray();
+            for (int mask = 0; mask < 1 << chips.Count; mask++)
+            {
+                for (int i = 0; i < chips.Count; i++)
+                {
+                    bool flipped = ((mask >> i) & 1) == 1;
+                    if ((chips[i].FrontColor != startFront[i]) != flipped)
+                        chips[i].Flip(Chip.RevolveDirection.Left);
+                }
+                if (board.AbsDiffVektor() == 0)
+                    return;
+            }
+            throw new InvalidOperationException("mission cannot be met");
+        }
+
+        private static Board LoadedBoard(int missionSet, int numberPlayers)
+        {
+            Board board = new Board(missionSet, numberPlayers);
+            board.LoadContent();
+            return board;
+        }
+
+        [Fact]
+        public void HumanTurnOfThreeFlipsCountsATryAndPassesTheTurn()
+        {
+            GameDriver game = new GameDriver();
+            game.Type(Keys.Enter);
+            game.Wait(1.5);
+            Assert.Contains("Player 1\nSolved: 0\nTrails: 0\n", game.Output.ToString());
+
+            game.Type(Keys.W, Keys.W);
+            Assert.Contains("sound: False Chip", game.Output.ToString());
+            Assert.DoesNotContain("Trails: 1", game.Output.ToString());
+
+            game.Type(Keys.Right, Keys.A, Keys.Right, Keys.D);
+            Assert.Contains("sound: New Mission", game.Output.ToString());
+            Assert.Contains("Trails: 1\n", game.Output.ToString());
+        }
+
+        [Fact]
+        public void QuitBoxReturnsToTheMainMenu()
+        {
+            GameDriver game = new GameDriver();
+            game.Type(Keys.Enter);
+            game.Wait(1.5);
+            game.Type(Keys.Escape, Keys.Enter);
+            game.Wait(1);
+
+            Assert.Equal(new[] { typeof(MainMenuScreen) }, game.ScreenManager.GetScreens().Select(screen => screen.GetType()));
+        }
+
+        [Fact]
+        public void TurnedBoardIgnoresInputWhileTurningAndMirrorsItAfterwards()
+        {
+            GameDriver game = new GameDriver();
+            Board board = new Board(1, 1);
+            PlayingScreen playing = new PlayingScreen(board);
+            game.ScreenManager.AddScreen(new BoardScreen(board));
+            game.ScreenManager.AddScreen(playing);
+            game.Wait(1.5);
+            Chip start = playing.ActiveChip;
+
+            game.Type(Keys.Q, Keys.W);
+            Assert.True(board.Camera.IsFlipping);
+            Assert.False(start.Flipped);
+
+            game.Wait(1);
+            Assert.Equal(Camera.BoardSide.Back, board.Camera.Side);
+            game.Type(Keys.Left);
+            Assert.Same(board.GetChip(start.XPosition + 1, start.YPosition), playing.ActiveChip);
+        }
+
+        [Fact]
+        public void ComputerPlaysASetByItselfToTheResults()
+        {
+            SetOptions(1, true, true);
+            GameDriver game = new GameDriver();
+            game.Type(Keys.Enter);
+            for (int second = 0; second < 600 && !game.Output.ToString().Contains("Highscore"); second++)
+                game.Wait(1);
+
+            string output = game.Output.ToString();
+            Assert.Contains("Solved: 5\n", output);
+            Assert.Contains("New Highscore for Player 1:", output);
+            Assert.True(File.Exists(Path.Combine(Folder, "SavedGames", "Transformer", "tt1.xml")));
+        }
+
+        [Fact]
+        public void TwoComputerPlayersTakeTurnsAndAreRankedBySolvedMissions()
+        {
+            SetOptions(2, true, true);
+            GameDriver game = new GameDriver();
+            game.Type(Keys.Enter);
+            for (int second = 0; second < 600 && !game.Output.ToString().Contains("Winner"); second++)
+                game.Wait(1);
+
+            string output = game.Output.ToString();
+            Assert.Contains("Player 1\nSolved:", output);
+            Assert.Contains("Player 2\nSolved:", output);
+            Assert.Contains("Gold: " + OptionMemory.GetPlayerName(OptionMemory.Winner), output);
+            // The set ends when the turn comes back to the player who took its last mission, so the
+            // other player may be left with an unsolved one.
+            Assert.InRange(OptionMemory.WinnerPoints + OptionMemory.SecondPoints, 4, 5);
+            Assert.True(OptionMemory.WinnerPoints >= OptionMemory.SecondPoints);
+            Assert.Equal(3, OptionMemory.Winner + OptionMemory.Second);
+        }
+
+        [Fact]
+        public void SolvedMissionGivesTheNextOneAndTheLastFinishesTheSet()
+        {
+            new GameDriver();
+            Board board = LoadedBoard(1, 1);
+            int firstMission = board.CurrentMission;
+
+            SolveCurrentMission(board);
+            Assert.Equal(1, board.PlayerChange(1));
+            Assert.Equal(1, board.Players[1].SolvedMissions);
+            Assert.NotEqual(firstMission, board.CurrentMission);
+            Assert.False(board.IsMissionSetSolved());
+
+            for (int mission = 2; mission <= 5; mission++)
+            {
+                SolveCurrentMission(board);
+                board.PlayerChange(1);
+            }
+            Assert.True(board.IsMissionSetSolved());
+            Assert.Equal(5, board.Players[1].SolvedMissions);
+            Assert.Equal(5, board.Players[1].NumberTrials);
+        }
+
+        [Fact]
+        public void UnsolvedTurnCountsATryAndKeepsTheMission()
+        {
+            new GameDriver();
+            Board board = LoadedBoard(1, 1);
+            int mission = board.CurrentMission;
+            if (board.AbsDiffVektor() == 0)
+                board.Chips.First(chip => AI.missionColorVector[chip.FrontColor] != 0).Flip(Chip.RevolveDirection.Up);
+
+            board.PlayerChange(1);
+
+            Assert.Equal(mission, board.CurrentMission);
+            Assert.Equal(new[] { 0, 1 }, board.NumberTrials());
+            Assert.Equal(new[] { 0, 0 }, board.SolvedMissions());
+        }
+
+        [Fact]
+        public void MissionDifferencesCountTheAskedColoursFaceUp()
+        {
+            new GameDriver();
+            Board board = LoadedBoard(1, 1);
+            // Every chip shows its lower colour, so colours 0 to 4 lie face up 4, 3, 2, 1 and 0 times.
+            foreach (Chip chip in board.Chips.Where(chip => chip.FrontColor > chip.BackColor))
+                chip.Flip(Chip.RevolveDirection.Down);
+            int[] faceUp = { 4, 3, 2, 1, 0 };
+
+            board.DiffVektor();
+            int[] asked = AI.missionColorVector;
+            int[] expected = Enumerable.Range(0, 5).Select(c => asked[c] == 0 ? 0 : faceUp[c] - asked[c]).ToArray();
+
+            Assert.Equal(expected, board.DiffVector);
+            Assert.Equal(expected.Sum(d => Math.Abs(d)), board.AbsDiffVektor());
+            Assert.Equal(Math.Abs(expected.Sum()), board.SumDiffVektor());
+        }
+
+        [Fact]
+        public void ComputerDecisionFlipsAnUnflippedChip()
+        {
+            new GameDriver();
+            Board board = LoadedBoard(1, 1);
+            for (int turn = 0; turn < 50; turn++)
+            {
+                board.ResetFlipped();
+                for (int flip = 0; flip < 3; flip++)
+                {
+                    AI.Decision(3 - flip, board.AbsDiffVektor(), board.SumDiffVektor(), board.DiffVector,
+                                board.FlippedVector(), board.FrontColorVector(), board.BackColorVector());
+                    Chip chip = board.GetChip(AI.X, AI.Y);
+                    Assert.False(chip.Flipped);
+                    chip.Flip(Chip.RevolveDirection.Left);
+                    chip.Flipped = true;
+                    AI.Memorize(chip.XPosition, chip.YPosition);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChipIndexMapsToEveryPlaceOfTheBoardForEachColourCount()
+        {
+            new GameDriver();
+            for (int missionSet = 1; missionSet <= 5; missionSet++)
+            {
+                OptionMemory.MissionSet = missionSet;
+                OptionMemory.ReadMissionhead();
+                OptionMemory.ChooseLayout();
+                Board board = new Board(missionSet, 1);
+
+                HashSet<Chip> found = new HashSet<Chip>();
+                for (int index = 0; index < OptionMemory.ChipComplement; index++)
+                {
+                    int x = AI.XCalculator(index);
+                    int y = AI.YCalculator(index);
+                    Assert.Equal(index, AI.IndexCalculator(x, y));
+                    Assert.True(found.Add(board.GetChip(x, y)));
+                }
+                Assert.Equal(board.Chips.Count(), found.Count);
+            }
+        }
+    }
+}
