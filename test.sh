@@ -7,3 +7,4 @@ dotnet build Transformer.sln -c Release
 packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
 mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/Transformer.Tests/bin/Release/net48/Transformer.Tests.dll
+dotnet test tests/TransformerPipeline.Tests -c Release --no-build

@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Content.Pipeline.Processors;
 namespace Transformer.Pipeline
 {
 
+    [ContentProcessor]
     public class LightingProcessor : ModelProcessor
     {
         public override ModelContent Process(NodeContent input, ContentProcessorContext context)
