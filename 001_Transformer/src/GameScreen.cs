@@ -59,11 +59,6 @@ namespace Transformer
             get { return screenState; }
         }
 
-        public bool IsExiting
-        {
-            get { return isExiting; }
-        }
-
         /// <summary>
         /// True while the screen has the input focus and is coming on or shown.
         /// </summary>

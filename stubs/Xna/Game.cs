@@ -47,7 +47,7 @@ namespace Microsoft.Xna.Framework
         }
     }
 
-    public class GameComponent : IDisposable
+    public class GameComponent
     {
         public GameComponent(Game game)
         {
@@ -61,7 +61,6 @@ namespace Microsoft.Xna.Framework
 
         public virtual void Initialize() { }
         public virtual void Update(GameTime gameTime) { }
-        public void Dispose() { }
     }
 
     public class DrawableGameComponent : GameComponent

@@ -13,7 +13,6 @@ namespace Microsoft.Xna.Framework
     public static class MathHelper
     {
         public const float Pi = (float)Math.PI;
-        public const float PiOver2 = (float)(Math.PI / 2);
         public const float PiOver4 = (float)(Math.PI / 4);
     }
 
@@ -32,7 +31,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator -(Vector2 a, Vector2 b) { return (Num.Vector2)a - (Num.Vector2)b; }
         public static Vector2 operator *(Vector2 v, float f) { return (Num.Vector2)v * f; }
         public static Vector2 operator /(Vector2 v, float f) { return (Num.Vector2)v / f; }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + "}"; }
     }
 
     public struct Vector3
@@ -43,7 +41,6 @@ namespace Microsoft.Xna.Framework
 
         public static Vector3 Zero { get { return new Vector3(); } }
         public static Vector3 Up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 UnitX { get { return new Vector3(1, 0, 0); } }
         public static Vector3 UnitY { get { return new Vector3(0, 1, 0); } }
 
         public static implicit operator Num.Vector3(Vector3 v) { return new Num.Vector3(v.X, v.Y, v.Z); }
@@ -53,7 +50,6 @@ namespace Microsoft.Xna.Framework
         public static Vector3 operator +(Vector3 a, Vector3 b) { return (Num.Vector3)a + (Num.Vector3)b; }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return (Num.Vector3)a - (Num.Vector3)b; }
         public static Vector3 operator *(Vector3 v, float f) { return (Num.Vector3)v * f; }
-        public override string ToString() { return "{X:" + X + " Y:" + Y + " Z:" + Z + "}"; }
     }
 
     public struct Vector4
@@ -92,8 +88,6 @@ namespace Microsoft.Xna.Framework
                 M41 = m.M41, M42 = m.M42, M43 = m.M43, M44 = m.M44
             };
         }
-
-        public Vector3 Translation { get { return new Vector3(M41, M42, M43); } }
 
         public static Matrix operator *(Matrix a, Matrix b) { return (Num.Matrix4x4)a * (Num.Matrix4x4)b; }
 

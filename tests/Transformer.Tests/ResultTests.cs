@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Transformer.Tests
@@ -30,30 +31,41 @@ namespace Transformer.Tests
             Assert.Equal(new[] { "Player", "Anna", "Ben" }, table.Names.Skip(4).Take(3));
         }
 
-        [Fact]
-        public void ScoreWorseThanRankTenIsNotWritten()
+        private static GameDriver ShowResult(int tries)
         {
-            new GameDriver();
-            CompletedScreen screen = new CompletedScreen();
-            screen.ReadTopTen(1);
+            GameDriver game = new GameDriver();
+            OptionMemory.Winner = 1;
+            OptionMemory.WinnerPoints = tries;
+            game.ScreenManager.AddScreen(new CompletedScreen());
+            game.Frame();
+            return game;
+        }
+
+        [Fact]
+        public void ScoreWorseThanRankTenIsShownButNotWritten()
+        {
+            new CompletedScreen().ReadTopTen(1);
             string file = Path.Combine(Folder, "SavedGames", "Transformer", "tt1.xml");
             string before = File.ReadAllText(file);
 
-            Assert.False(screen.WriteTopTen(1, 111, "Carl"));
+            GameDriver game = ShowResult(111);
+
+            Assert.Contains("Highscore\nScore for Player 1:\nOnly 111 tries for Missionset 1\n1    101   Player\n", game.Output.ToString());
             Assert.Equal(before, File.ReadAllText(file));
         }
 
         [Fact]
-        public void OnePlayerSeesTheTopTenWithTheNewScore()
+        public void OnePlayerSeesTheTopTenWithTheNewScoreAndEnterShowsTheMainMenu()
         {
-            GameDriver game = new GameDriver();
-            OptionMemory.Winner = 1;
-            OptionMemory.WinnerPoints = 12;
-            game.ScreenManager.AddScreen(new CompletedScreen());
-            game.Frame();
+            GameDriver game = ShowResult(12);
 
             Assert.Contains("Highscore\nNew Highscore for Player 1:\nOnly 12 tries for Missionset 1\n1    12   Player 1\n2   101   Player\n", game.Output.ToString());
             Assert.Contains("10  109   Player\n--\n", game.Output.ToString());
+
+            game.Type(Keys.Enter);
+            game.Wait(1);
+            Assert.DoesNotContain(game.ScreenManager.GetScreens(), screen => screen is CompletedScreen);
+            Assert.IsType<MainMenuScreen>(game.ScreenManager.GetScreens().Last());
         }
 
         private static string Medals(int winnerPoints, int secondPoints)
