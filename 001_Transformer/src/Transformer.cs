@@ -4,7 +4,6 @@
  */
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace Transformer
 {

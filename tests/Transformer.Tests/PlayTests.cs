@@ -9,15 +9,21 @@ namespace Transformer.Tests
 {
     public class PlayTests : GameTest
     {
-        /// <summary>Options as the options screen saves them, for the driver to read at start.</summary>
-        private void SetOptions(int numberPlayers, bool ai1, bool ai2)
+        /// <summary>
+        /// Starts a game of mission set 1 with every player played by the computer and lets it run
+        /// until the results screen shows the text, or for ten minutes of game time.
+        /// </summary>
+        private GameDriver PlayByComputer(int numberPlayers, string ending)
         {
             string file = Path.Combine(Folder, "Content", "xml", "options.xml");
-            string options = File.ReadAllText(file)
+            File.WriteAllText(file, File.ReadAllText(file)
                 .Replace("<NumberPlayers>1<", "<NumberPlayers>" + numberPlayers + "<")
-                .Replace("<AI1>False<", "<AI1>" + ai1 + "<")
-                .Replace("<AI2>True<", "<AI2>" + ai2 + "<");
-            File.WriteAllText(file, options);
+                .Replace("<AI1>False<", "<AI1>True<"));
+            GameDriver game = new GameDriver();
+            game.Type(Keys.Enter);
+            for (int second = 0; second < 600 && !game.Output.ToString().Contains(ending); second++)
+                game.Wait(1);
+            return game;
         }
 
         /// <summary>Tries every way the ten chips of mission set 1 can lie until the mission is met.</summary>
@@ -99,13 +105,7 @@ namespace Transformer.Tests
         [Fact]
         public void ComputerPlaysASetByItselfToTheResults()
         {
-            SetOptions(1, true, true);
-            GameDriver game = new GameDriver();
-            game.Type(Keys.Enter);
-            for (int second = 0; second < 600 && !game.Output.ToString().Contains("Highscore"); second++)
-                game.Wait(1);
-
-            string output = game.Output.ToString();
+            string output = PlayByComputer(1, "Highscore").Output.ToString();
             Assert.Contains("Solved: 5\n", output);
             Assert.Contains("New Highscore for Player 1:", output);
             Assert.True(File.Exists(Path.Combine(Folder, "SavedGames", "Transformer", "tt1.xml")));
@@ -114,13 +114,7 @@ namespace Transformer.Tests
         [Fact]
         public void TwoComputerPlayersTakeTurnsAndAreRankedBySolvedMissions()
         {
-            SetOptions(2, true, true);
-            GameDriver game = new GameDriver();
-            game.Type(Keys.Enter);
-            for (int second = 0; second < 600 && !game.Output.ToString().Contains("Winner"); second++)
-                game.Wait(1);
-
-            string output = game.Output.ToString();
+            string output = PlayByComputer(2, "Winner").Output.ToString();
             Assert.Contains("Player 1\nSolved:", output);
             Assert.Contains("Player 2\nSolved:", output);
             Assert.Contains("Gold: " + OptionMemory.GetPlayerName(OptionMemory.Winner), output);
