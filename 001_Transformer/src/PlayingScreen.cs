@@ -219,7 +219,7 @@ namespace Transformer
                 {
                     // Shows the rotation count, current player and current mission in a box.
                     // Accepting it also leads back to the main menu, as the quit box does.
-                    MessageBoxScreen confirmQuitMessageBox = new MessageBoxScreen("RotationCount, " + board.RotationCount + ", " + "/r/nPlayer, " + board.CurrentPlayer + ", /r/nCurrentMission, " + board.CurrentMission);
+                    MessageBoxScreen confirmQuitMessageBox = new MessageBoxScreen("RotationCount, " + board.RotationCount + ", " + "\nPlayer, " + board.CurrentPlayer + ", \nCurrentMission, " + board.CurrentMission);
                     confirmQuitMessageBox.Accepted += QuitMessageBoxAccepted;
                     ScreenManager.AddScreen(confirmQuitMessageBox);
                 }

@@ -29,6 +29,7 @@ namespace Transformer.Tests
                 File.Copy(file, Path.Combine(Folder, "Content", "xml", Path.GetFileName(file)));
             Environment.CurrentDirectory = Folder;
             Environment.SetEnvironmentVariable("HOME", Folder);
+            Console.SetOut(new StringWriter());
         }
 
         public void Dispose()

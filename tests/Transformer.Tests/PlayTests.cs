@@ -70,11 +70,17 @@ namespace Transformer.Tests
         }
 
         [Fact]
-        public void QuitBoxReturnsToTheMainMenu()
+        public void LayoutBoxShowsTheTurnAndQuitBoxReturnsToTheMainMenu()
         {
             GameDriver game = new GameDriver();
             game.Type(Keys.Enter);
             game.Wait(1.5);
+            game.Type(Keys.L);
+            Assert.Contains("RotationCount, 3, \nPlayer, 1, \nCurrentMission, ", game.Output.ToString());
+            game.Type(Keys.Escape);
+            game.Wait(0.5);
+            Assert.Equal(2, game.ScreenManager.GetScreens().Length);
+
             game.Type(Keys.Escape, Keys.Enter);
             game.Wait(1);
 
