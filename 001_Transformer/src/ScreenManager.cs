@@ -90,7 +90,7 @@ namespace Transformer
 
         public override void Draw(GameTime gameTime)
         {
-            foreach (GameScreen screen in screens.ToArray())
+            foreach (GameScreen screen in screens)
             {
                 if (screen.ScreenState != ScreenState.Hidden)
                 {

@@ -105,7 +105,6 @@ namespace Microsoft.Xna.Framework
 
         public GraphicsDeviceManager(Game game)
         {
-            game.GraphicsDeviceManager = this;
             game.Services.AddService(typeof(GraphicsDeviceManager), this);
             PreferredBackBufferWidth = 800;
             PreferredBackBufferHeight = 600;
@@ -138,7 +137,6 @@ namespace Microsoft.Xna.Framework
             Content = new ContentManager(Services);
         }
 
-        internal GraphicsDeviceManager GraphicsDeviceManager { get; set; }
         internal bool IsInitialized { get; private set; }
 
         public GameComponentCollection Components { get; private set; }
@@ -147,7 +145,11 @@ namespace Microsoft.Xna.Framework
 
         public GraphicsDevice GraphicsDevice
         {
-            get { return GraphicsDeviceManager == null ? null : GraphicsDeviceManager.GraphicsDevice; }
+            get
+            {
+                GraphicsDeviceManager manager = (GraphicsDeviceManager)Services.GetService(typeof(GraphicsDeviceManager));
+                return manager == null ? null : manager.GraphicsDevice;
+            }
         }
 
         public void Run()
