@@ -423,14 +423,14 @@ namespace Transformer
 		}
 
 		/// <summary>
-		/// Picks a random unflipped chip from 1 to maxIndex-1, so chip 0 is never chosen here.
+		/// Picks a random unflipped chip from 0 to maxIndex-1.
 		/// </summary>
 		private static void P1()		// no basis
 		{	
 			ablauf += " P1,";
 			do
 			{
-				index = RandomHelper.Next(1,maxIndex);
+				index = RandomHelper.Next(0,maxIndex);
 			} while (flippedVector[index]==true);
 			ablauf += " Chip:" + index;
 		}
@@ -479,6 +479,7 @@ namespace Transformer
 						}	
 					}
 					i++;
+					if (i == maxColor) break;
 					maxPNcolor = maxPNvector[i];
 				} while ( missionColorVector[maxPNcolor] !=0 && diffVector[maxPNcolor] != 0 );
 			}
@@ -525,7 +526,7 @@ namespace Transformer
 		}
 		
 		/// <summary>
-		/// Takes the first maxColor entries of the shuffled list as candidate colours. Each entry
+		/// Takes the colours in shuffled order as candidates. Each one
 		/// with a negative difference is paired with one that has a positive difference, taken from
 		/// the same entries in reverse. It then asks for a remembered chip with exactly that front
 		/// and back. If nothing is found it falls back to P2.
@@ -539,7 +540,7 @@ namespace Transformer
 			ready = false;
 			
 			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxIndex);
+			myList = TakeRandomList(maxColor);
 			for (int upperFontColor = 0; upperFontColor < maxColor; upperFontColor++)
 			{
 				try
@@ -565,7 +566,7 @@ namespace Transformer
 				} 
 				catch (Exception e)
 				{
-					string.Concat(e.ToString()," Error in P3");
+					string.Concat(e.ToString()," Error in P4");
 				}
 			}
 			P2();
@@ -652,6 +653,7 @@ namespace Transformer
 						break;
 					}
 					i++;
+					if (i == maxColor) break;
 					maxPNcolor = maxPNvector[i];
 				} while ( missionColorVector[maxPNcolor] !=0 && diffVector[maxPNcolor] != 0 );
 			}
@@ -668,7 +670,7 @@ namespace Transformer
 			ablauf += " P6,";
 			List<int> myList = new List<int>();
 			myList = TakeRandomList(maxIndex);
-			for (int ii = 0; ii <= maxIndex; ii++) 
+			for (int ii = 0; ii < maxIndex; ii++) 
 			{
 				try
 				{

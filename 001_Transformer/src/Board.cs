@@ -480,6 +480,7 @@ namespace Transformer
 			{
 				currentPictureSet.Unload();
 			}
+			Transformer.Instance.Components.Remove(billboard);
 		}
 
         public void DiffVektor()

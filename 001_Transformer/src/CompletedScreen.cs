@@ -192,7 +192,7 @@ namespace Transformer
             //Schreibe Topten 
             if (OptionMemory.NumberPlayers == 1)
             {
-                // WriteTopTen returns false only when the score is worse than rank 10. Both
+                // WriteTopTen returns false only when the score is not better than rank 10. Both
                 // outcomes report the same tries line and differ only in the heading.
                 bool bTT = WriteTopTen(OptionMemory.MissionSet, OptionMemory.WinnerPoints, OptionMemory.GetPlayerName(OptionMemory.Winner));
                 
@@ -364,6 +364,7 @@ namespace Transformer
 
         public override void UnloadContent()
         {
+            Transformer.Instance.Components.Remove(billboard);
             base.UnloadContent();
         }
         /// <summary>
@@ -382,9 +383,9 @@ namespace Transformer
             // Lese altes TT
             TT = ReadTopTen(missionNumber);
 
-            // Points are tries, so a score above rank 10's does not enter the table and nothing is
-            // written.
-            if (points > TT.Points[10])
+            // Points are tries, so a score not below rank 10's does not enter the table and nothing
+            // is written.
+            if (points >= TT.Points[10])
             {
                 return false;
             }
@@ -442,13 +443,23 @@ namespace Transformer
 
         /// <summary>
         /// Returns the saved table for the mission set if its file exists; otherwise it builds,
-        /// saves and returns a default table. With no connected device the returned struct's arrays
-        /// stay null.
+        /// saves and returns a default table. With no connected device it returns the default table
+        /// unsaved.
         /// </summary>
         public TopTenContent ReadTopTen(int missionNumber)
         {
             TopTenContent TT;
             TT = new TopTenContent();
+            TT.Points = new int[11];
+            TT.Names = new string[11];
+            for (int i = 1; i < 11; i++)
+            {
+                // Defaults run from 101 at rank 1 to 110 at rank 10, ascending like real
+                // entries, so any finish in fewer than 110 tries qualifies against an
+                // untouched table.
+                TT.Points[i] = 100 + i;
+                TT.Names[i] = "Player";
+            }
             
             // Waits on the selector begun in WriteTopTen through the shared result field.
             StorageDevice device = Guide.EndShowStorageDeviceSelector(result);
@@ -475,16 +486,6 @@ namespace Transformer
                     }
                     
                     // Schreibe neustes Highscore
-                    TT.Points = new int[11];
-                    TT.Names = new string[11];
-                    for (int i = 1; i < 11; i++)
-                    {
-                        // Defaults run from 101 at rank 1 to 110 at rank 10, ascending like real
-                        // entries, so any finish in 110 tries or fewer qualifies against an
-                        // untouched table.
-                        TT.Points[i] = 100 + i;
-                        TT.Names[i] = "Player";
-                    }
                     if (device != null)
                     {
                         if (device.IsConnected)

@@ -109,6 +109,7 @@ namespace Transformer
                     }
                 }
             }
+            ooxmlreader.Close();
         }
 
         public int NextMission()

@@ -75,7 +75,7 @@ namespace Transformer
             }
             set
             {
-                if (numberPlayers < 3)
+                if (value < 3)
                 {
                     numberPlayers = value;
                 }
@@ -128,7 +128,7 @@ namespace Transformer
         /// <param> name = "playerName" : the new name of the player </param>
         public static bool SetPlayerName(int playerNumber, string playerName)
         {
-            if (playerNumber <= numberPlayers)
+            if (playerNumber <= numberPlayers && playerNumber < maxPlayer)
             {
                 namePlayer[playerNumber] = playerName;
                 return true;
@@ -165,7 +165,7 @@ namespace Transformer
         /// <param> name = "playerNumber" : the player, who's name is requiered </param>
         public static string	GetPlayerName	(int playerNumber)
         {
-            if (playerNumber <= numberPlayers)
+            if (playerNumber <= numberPlayers && playerNumber < maxPlayer)
             {
                 return namePlayer[playerNumber];
             }
@@ -324,7 +324,7 @@ namespace Transformer
             for (int j = 1; j < 3; j++)
             {
                 writer.WriteStartElement("Player" + j.ToString());
-                    namePlayer[j] = namePlayer[j] == "" ? "Player " + j.ToString() : namePlayer[j];
+                    namePlayer[j] = string.IsNullOrEmpty(namePlayer[j]) ? "Player " + j.ToString() : namePlayer[j];
                     writer.WriteString(namePlayer[j]);
                 writer.WriteEndElement();
 

@@ -298,6 +298,7 @@ namespace Transformer
 
         void backMenuEntrySelected(object obj, EventArgs args)
         {
+            ExitScreen();
             ScreenManager.AddScreen(new MainMenuScreen());
         }
 
@@ -305,6 +306,7 @@ namespace Transformer
         {
             OptionMemory.WriteXmlData();
             saveVisible = false;
+            ExitScreen();
             ScreenManager.AddScreen(new MainMenuScreen());
         }
         #endregion
@@ -424,7 +426,7 @@ namespace Transformer
 
             // Get the design pic
             designAni.Update(0.1f);
-            Rectangle destRect = new Rectangle((int)(590.0f * scaleX), (int)(180.0f * scaleX), (int)(82.0f * scale), (int)(82.0f * scale));
+            Rectangle destRect = new Rectangle((int)(590.0f * scaleX), (int)(180.0f * scaleY), (int)(82.0f * scale), (int)(82.0f * scale));
             designAni.Draw(spriteBatch, designTexture, destRect, color);
             // Draw the menu exit text
             {

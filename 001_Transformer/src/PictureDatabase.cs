@@ -30,7 +30,7 @@ namespace Transformer
 		/// </summary>
 		public static PictureSet GetNextPictureSet(int numTexture)
 		{
-			string[] names = new string[PictureCount];
+			string[] names = new string[PictureCount + 1];
 			names[numTexture] = textureNames[numTexture-1];
 			return new PictureSet(names);
 		}

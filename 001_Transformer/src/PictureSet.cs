@@ -1,6 +1,7 @@
 /*
- * Holds a fixed-size array of texture names and loads each non-null one through the game's shared
- * Content manager. Slots without a name keep a null texture, and Count still includes them.
+ * Holds a fixed-size array of texture names and loads each non-null one through its own content
+ * manager, which Unload releases. Slots without a name keep a null texture, and Count still
+ * includes them.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -18,6 +19,7 @@ namespace Transformer
 			this.names = names;
 			textures = new Texture2D[names.Length];
 			content = new ContentManager(Transformer.Instance.Services);
+			content.RootDirectory = Transformer.Instance.Content.RootDirectory;
 		}
 
 		/// <summary>
@@ -34,9 +36,9 @@ namespace Transformer
 			}
 		}
 		
-		private static Texture2D Load(string name)
+		private Texture2D Load(string name)
 		{
-			return Transformer.Instance.Content.Load<Texture2D>(name);
+			return content.Load<Texture2D>(name);
 		}
 
 		public void Unload()

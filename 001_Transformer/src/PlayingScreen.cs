@@ -225,8 +225,9 @@ namespace Transformer
                 }
             }
 
-            // Runs on AI and human turns alike and moves the selection by the menu directions.
-            HandleChipSelection(input);
+            // On a human turn, moves the selection by the menu directions.
+            if (!board.Players[board.CurrentPlayer].IsAI)
+                HandleChipSelection(input);
 
             // All three flips of the turn are used up, so the budget is refilled and the turn
             // passes on.

@@ -1,3 +1,4 @@
+using System.IO;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -64,6 +65,18 @@ namespace Transformer.Tests
             game.Type(Keys.Down, Keys.Down, Keys.Enter, Keys.Enter);              // cleverness up from 2
             Assert.Equal(3, OptionMemory.Cleverness);
             Assert.Equal(54, OptionMemory.Obliviousness);
+        }
+
+        [Fact]
+        public void ThreePlayersFromTheFileCanBeLowered()
+        {
+            string file = Path.Combine(Folder, "Content", "xml", "options.xml");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<NumberPlayers>1<", "<NumberPlayers>3<"));
+            GameDriver game = new GameDriver();
+            Assert.Equal("", OptionMemory.GetPlayerName(3));
+
+            game.Type(Keys.Down, Keys.Enter, Keys.Down, Keys.Down, Keys.Down, Keys.Enter);   // players down from 3
+            Assert.Equal(2, OptionMemory.NumberPlayers);
         }
 
         [Fact]

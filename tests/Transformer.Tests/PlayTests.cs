@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -208,6 +209,71 @@ namespace Transformer.Tests
                     AI.Memorize(chip.XPosition, chip.YPosition);
                 }
             }
+        }
+
+        [Fact]
+        public void ArrowKeysDoNotMoveTheChipTheComputerChose()
+        {
+            GameDriver game = new GameDriver();
+            OptionMemory.PlayerAI[1] = true;
+            Board board = new Board(1, 1);
+            game.ScreenManager.AddScreen(new BoardScreen(board));
+            game.ScreenManager.AddScreen(new PlayingScreen(board));
+
+            int checkedFlips = 0;
+            for (int frame = 0; frame < 6000 && checkedFlips < 6; frame++)
+            {
+                if (frame % 2 == 0)
+                    Keyboard.Enqueue(Keys.Right);
+                int flipped = board.Chips.Count(chip => chip.Flipped);
+                game.Frame();
+                if (board.Chips.Count(chip => chip.Flipped) > flipped)
+                {
+                    Assert.True(board.GetChip(AI.X, AI.Y).Flipped);
+                    checkedFlips++;
+                }
+            }
+            Assert.Equal(6, checkedFlips);
+        }
+
+        // The ten chips of mission set 1, one for each pair of its five colours.
+        private static readonly int[] PairFront = { 0, 0, 0, 0, 1, 1, 1, 2, 2, 3 };
+        private static readonly int[] PairBack = { 1, 2, 3, 4, 2, 3, 4, 3, 4, 4 };
+
+        /// <summary>Lets the computer choose among the chips of mission set 1, every colour asked for.</summary>
+        private static int Decide(int rotationCount, int[] diff, bool[] flipped)
+        {
+            AI.missionColorVector = new[] { 1, 1, 1, 1, 1 };
+            AI.Decision(rotationCount, diff.Sum(d => Math.Abs(d)), Math.Abs(diff.Sum()), diff, flipped, PairFront, PairBack);
+            return AI.IndexCalculator(AI.X, AI.Y);
+        }
+
+        [Fact]
+        public void ComputerFlipsTheRememberedChipThatShowsAMissingColourAndHidesAnExtraOne()
+        {
+            new GameDriver();
+            AI.ForgetAll();
+            for (int chip = 0; chip < 10; chip++)
+                AI.memory[chip] = true;
+
+            // Colour 3 is one short and colour 4 one too many; only chip 9 lies 3 up, 4 down.
+            for (int decision = 0; decision < 20; decision++)
+                Assert.Equal(9, Decide(3, new[] { 0, 0, 0, -1, 1 }, new bool[10]));
+        }
+
+        [Fact]
+        public void ComputerFallsBackToAnyUnflippedChip()
+        {
+            new GameDriver();
+            AI.ForgetAll();
+
+            // Every colour is short, so no strategy finds a chip of its own.
+            Assert.InRange(Decide(3, new[] { -1, -1, -1, -1, -1 }, new bool[10]), 0, 9);
+
+            bool[] allButFirst = Enumerable.Range(0, 10).Select(chip => chip > 0).ToArray();
+            int chosen = -1;
+            Assert.True(Task.Run(() => chosen = Decide(3, new int[5], allButFirst)).Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(0, chosen);
         }
 
         [Fact]
