@@ -604,18 +604,18 @@ namespace Transformer
 							int chipNo= myList[ii];
 							try
 							{
-								bool dingens;
-								int besser;
-								dingens = true;
-								besser = fCVector[chipNo];
+								bool frontColorWanted;
+								int frontColor;
+								frontColorWanted = true;
+								frontColor = fCVector[chipNo];
 								if ( OptionMemory.Cleverness != 1)
 								{
-									dingens = missionColorVector[besser] == 0 || diffVector[besser] > 0 ;
+									frontColorWanted = missionColorVector[frontColor] == 0 || diffVector[frontColor] > 0 ;
 								}
 								
-								if ( besser != maxPNcolor && !flippedVector[chipNo] && !memory[chipNo] )
+								if ( frontColor != maxPNcolor && !flippedVector[chipNo] && !memory[chipNo] )
 								{
-									if ( dingens )
+									if ( frontColorWanted )
 									{	
 										index = chipNo;
 										ablauf += " Chip:" + chipNo;

@@ -71,8 +71,8 @@ namespace Transformer
             Color colStroke = new Color(250, 200, 50);
             Color colFill = new Color(50, 25, 0);
 
-            int[] numberTrails = new int[board.NumberOfPlayer];
-            numberTrails = board.NumberTrials();
+            int[] numberTrials = new int[board.NumberOfPlayer];
+            numberTrials = board.NumberTrials();
 
             int[] solvedMissions = new int[board.NumberOfPlayer];
             solvedMissions = board.SolvedMissions();
@@ -82,7 +82,7 @@ namespace Transformer
             string strName = OptionMemory.GetPlayerName(board.CurrentPlayer);
             // Both arrays are indexed by CurrentPlayer, so they must hold at least CurrentPlayer +
             // 1 entries.
-            string strTrails = "Trails: "+numberTrails[board.CurrentPlayer].ToString();
+            string strTrials = "Trails: "+numberTrials[board.CurrentPlayer].ToString();
             string strMissions = "Solved: " + solvedMissions[board.CurrentPlayer].ToString();
 
             
@@ -100,9 +100,9 @@ namespace Transformer
             spriteBatch.DrawString(font, strMissions, new Vector2(22, 40), colStroke,
                                     0, Vector2.Zero, .4f, SpriteEffects.None, 0.1f);
 
-            spriteBatch.DrawString(font, strTrails, new Vector2(20, 72), colFill,
+            spriteBatch.DrawString(font, strTrials, new Vector2(20, 72), colFill,
                                     0, Vector2.Zero, .4f, SpriteEffects.None, 0.1f);
-            spriteBatch.DrawString(font, strTrails, new Vector2(22, 70), colStroke,
+            spriteBatch.DrawString(font, strTrials, new Vector2(22, 70), colStroke,
                                     0, Vector2.Zero, .4f, SpriteEffects.None, 0.1f);
 
             spriteBatch.End();

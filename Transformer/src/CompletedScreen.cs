@@ -87,10 +87,9 @@ namespace Transformer
         /// </summary>
         string[] sTopTen = new string[11];
         /// <summary>
-        /// Despite the name, Draw stores each top-ten line's top-left screen position here, not its
-        /// size.
+        /// Draw stores each top-ten line's top-left screen position here.
         /// </summary>
-        Vector2[] textSizeTopTen = new Vector2[11];
+        Vector2[] textPositionTopTen = new Vector2[11];
 
         // Info about Player 2
         string sPlayer2;
@@ -219,17 +218,17 @@ namespace Transformer
                 // hold 11 entries.
                 for (int i = 1; i < 11; i++)
                 {
-                    string xc = "   ";
+                    string gap = "   ";
                     if (i == 1)
                     {
-                        xc = "    ";
+                        gap = "    ";
                     }
                     if (i == 10)
                     {
-                        xc = "  ";
+                        gap = "  ";
                     }
                     sTopTen[i] = (i.ToString() +
-                            xc + readTT.Points[i].ToString() + 
+                            gap + readTT.Points[i].ToString() + 
                             "   " + readTT.Names[i]);
                 }
                 // In one-player mode the heading reads Highscore instead of Winner.
@@ -651,12 +650,12 @@ namespace Transformer
 
                 for (int i = 1; i < 11; i++)
 		        {
-			        textSizeTopTen[i] = fontSmall.MeasureString(sTopTen[i]) * zoom;
-			        textSizeTopTen[i] = (viewportSize - textSizeTopTen[i])/2f;
+			        textPositionTopTen[i] = fontSmall.MeasureString(sTopTen[i]) * zoom;
+			        textPositionTopTen[i] = (viewportSize - textPositionTopTen[i])/2f;
                     // All top-ten lines share one left edge, 150 times zoom left of centre, so
                     // their rank columns start together instead of each line being centred.
-                    textSizeTopTen[i].X = viewportSize.X / 2 - 150*zoom;
-                    textSizeTopTen[i].Y = winnerSize.Y + (5 + i) * yZ;
+                    textPositionTopTen[i].X = viewportSize.X / 2 - 150*zoom;
+                    textPositionTopTen[i].Y = winnerSize.Y + (5 + i) * yZ;
 		        }
             }
             else
@@ -715,7 +714,7 @@ namespace Transformer
                 for (int i = 1; i < 11; i++)
 		        {
 			        spriteBatch.DrawString(fontSmall, sTopTen[i], 
-						    textSizeTopTen[i], colorGold,
+						    textPositionTopTen[i], colorGold,
 						    0, Vector2.Zero, zoom, SpriteEffects.None, 0.1f);
 		        }
             }

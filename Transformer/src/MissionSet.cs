@@ -58,14 +58,14 @@ namespace Transformer
             this.missionNumber = missionNumber.ToString();
             this.missionSetNumber = missionSetNumber.ToString();
 
-            XmlReaderSettings ooxmlreadersettings = new XmlReaderSettings();
+            XmlReaderSettings settings = new XmlReaderSettings();
 
-            ooxmlreadersettings.ProhibitDtd = false;
-            ooxmlreadersettings.XmlResolver = null;
+            settings.ProhibitDtd = false;
+            settings.XmlResolver = null;
 
-            XmlReader ooxmlreader = XmlReader.Create("Content/xml/missionset" + this.missionSetNumber + ".xml", ooxmlreadersettings);
+            XmlReader reader = XmlReader.Create("Content/xml/missionset" + this.missionSetNumber + ".xml", settings);
 
-            ooxmlreader.MoveToContent();
+            reader.MoveToContent();
 
             int i = 0;
 
@@ -74,34 +74,34 @@ namespace Transformer
 
             color = new int[missionColors];
 
-            while (ooxmlreader.Read())
+            while (reader.Read())
             {
                 // Colour amounts are read strictly in order, since only the element named Color
                 // plus the current index matches. A gap such as Color0 followed by Color2 stops
                 // any further amounts from being read, and at most missionColors amounts are
                 // stored.
-                if (ooxmlreader.NodeType == XmlNodeType.Element && ooxmlreader.NamespaceURI == this.missionNumber && ooxmlreader.Name == "Color" + i && i < missionColors)
+                if (reader.NodeType == XmlNodeType.Element && reader.NamespaceURI == this.missionNumber && reader.Name == "Color" + i && i < missionColors)
                 {
-                    color[i] = ooxmlreader.ReadElementContentAsInt("Color" + i, this.missionNumber);
+                    color[i] = reader.ReadElementContentAsInt("Color" + i, this.missionNumber);
                     colorSum += color[i];
                     i++;
                 }
                 
-                if (ooxmlreader.NodeType == XmlNodeType.Element && ooxmlreader.NamespaceURI == "Ident")
+                if (reader.NodeType == XmlNodeType.Element && reader.NamespaceURI == "Ident")
                 {
-                    switch (ooxmlreader.Name)
+                    switch (reader.Name)
                     {
                         case "Name":
-                            missionName = ooxmlreader.ReadElementContentAsString("Name", "Ident");
+                            missionName = reader.ReadElementContentAsString("Name", "Ident");
                             break;
                         case "Comment":
-                            missionComment = ooxmlreader.ReadElementContentAsString("Comment", "Ident");
+                            missionComment = reader.ReadElementContentAsString("Comment", "Ident");
                             break;
                         case "Complement":
-                            missionComplement = ooxmlreader.ReadElementContentAsInt("Complement", "Ident");
+                            missionComplement = reader.ReadElementContentAsInt("Complement", "Ident");
                             break;
                         case "Colors":
-                            missionColors = ooxmlreader.ReadElementContentAsInt("Colors", "Ident");
+                            missionColors = reader.ReadElementContentAsInt("Colors", "Ident");
                             // A fresh zeroed array of the declared length replaces the old one and
                             // also becomes the limit for later Color elements.
                             color = new int[missionColors];
@@ -109,7 +109,7 @@ namespace Transformer
                     }
                 }
             }
-            ooxmlreader.Close();
+            reader.Close();
         }
 
         public int NextMission()

@@ -73,7 +73,7 @@ namespace Transformer
 
             playerNumberInc.Selected += playerNumberIncMenuEntrySelected;
             playerNumberDec.Selected += playerNumberDecMenuEntrySelected;
-            designInc.Selected += designSetIncMenueEntrySelected;
+            designInc.Selected += designSetIncMenuEntrySelected;
             designDec.Selected += designSetDecMenuEntrySelected;
             missionSetInc.Selected += missionSetIncMenuEntrySelected;
             missionSetDec.Selected += missionSetDecMenuEntrySelected;
@@ -197,7 +197,7 @@ namespace Transformer
         }
 
 
-        void designSetIncMenueEntrySelected(object obj, EventArgs args)
+        void designSetIncMenuEntrySelected(object obj, EventArgs args)
         {
             if (OptionMemory.MissionDesign < OptionMemory.MaxMissionDesign)
             {
