@@ -254,8 +254,7 @@ namespace Transformer
 			ready = false;
 			
 			int i;
-			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxIndex);
+			List<int> myList = TakeRandomList(maxIndex);
 			for (int ii = 0; ii < maxIndex; ii++) 
 			{
 				i = myList[ii];
@@ -312,7 +311,7 @@ namespace Transformer
 					}
 				}
 			}
-			return i=0;
+			return 0;
 		}
 		
 		/// <summary>
@@ -499,8 +498,7 @@ namespace Transformer
 			int downColor=0;
 			ready = false;
 			
-			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxColor);
+			List<int> myList = TakeRandomList(maxColor);
 			for(int i=0;i<maxColor;i++)
 			{
 				try
@@ -539,8 +537,7 @@ namespace Transformer
 			int downColor=0;
 			ready = false;
 			
-			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxColor);
+			List<int> myList = TakeRandomList(maxColor);
 			for (int upperFontColor = 0; upperFontColor < maxColor; upperFontColor++)
 			{
 				try
@@ -582,8 +579,7 @@ namespace Transformer
 		private static void P5()		// maximale Differenz -> keiner
 		{	
 			ablauf += " P5,";
-			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxIndex);
+			List<int> myList = TakeRandomList(maxIndex);
 			int[] maxPNvector = MaxPosNegArray();
 			int i=0;
 			int maxPNcolor=maxPNvector[i];
@@ -668,8 +664,7 @@ namespace Transformer
 		private static void P6()		// neue farbe aufmachen
 		{	
 			ablauf += " P6,";
-			List<int> myList = new List<int>();
-			myList = TakeRandomList(maxIndex);
+			List<int> myList = TakeRandomList(maxIndex);
 			for (int ii = 0; ii < maxIndex; ii++) 
 			{
 				try

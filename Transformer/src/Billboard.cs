@@ -58,7 +58,7 @@ namespace Transformer
 
         private float alpha = 0.6f;
         private float sinPiOver4 = (float)Math.Sin(MathHelper.PiOver4);
-        private float tanPiOver8 = (float)Math.Sqrt((float)2.0) - (float)1.0;
+        private float tanPiOver8 = (float)Math.Sqrt(2.0) - 1.0f;
         
         public Billboard(Game game, string sTextureFilename) : base(game) 
         {
@@ -105,13 +105,13 @@ namespace Transformer
             // The vertex order forms a strip of two triangles; texture u runs from 0 at +X to
             // texFaktor at -X, and v from 0 at the top to texFaktor at the bottom.
             lVertex[0].Position = new Vector3(lZoomX, -1.0f * lZoomY, 0.0f);
-            lVertex[0].TextureCoordinate = new Vector2(0.0f, (float)texFaktor);
+            lVertex[0].TextureCoordinate = new Vector2(0.0f, texFaktor);
             lVertex[1].Position = new Vector3(lZoomX, lZoomY, 0.0f);
             lVertex[1].TextureCoordinate = new Vector2(0.0f, 0.0f);
             lVertex[2].Position = new Vector3(-1.0f * lZoomX, -1.0f * lZoomY, 0.0f);
-            lVertex[2].TextureCoordinate = new Vector2((float)texFaktor, (float)texFaktor);
+            lVertex[2].TextureCoordinate = new Vector2(texFaktor, texFaktor);
             lVertex[3].Position = new Vector3(-1.0f * lZoomX, lZoomY, 0.0f);
-            lVertex[3].TextureCoordinate = new Vector2((float)texFaktor, 0.0f);
+            lVertex[3].TextureCoordinate = new Vector2(texFaktor, 0.0f);
 
             this.vertexBuffer.SetData(lVertex);
         }

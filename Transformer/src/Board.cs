@@ -200,7 +200,7 @@ namespace Transformer
             // First Initialisation of the missionset 
             missionHead = new MissionSet(0, missionSetNumber);
 
-			camera = new Camera((float)Math.Max(width / 1280.0f, height * 1.2f / 720.0f) * 4.0f * 12000.0f);
+			camera = new Camera(Math.Max(width / 1280.0f, height * 1.2f / 720.0f) * 4.0f * 12000.0f);
             currentPictureSet = PictureDatabase.GetNextPictureSet(OptionMemory.MissionDesign);
 			
             // Create the chips and store them in the array
@@ -350,7 +350,7 @@ namespace Transformer
 			chipTransforms[0].M22 *= ChipScale;
 			chipTransforms[0].M33 *= ChipScale;
 
-			float maxScale = (float)Math.Max(chipTransforms[0].M11, chipTransforms[0].M22);
+			float maxScale = Math.Max(chipTransforms[0].M11, chipTransforms[0].M22);
 			float spacing = chipModel.Meshes[0].BoundingSphere.Radius * maxScale * ChipSpacing;
 
 			for (int y = 0; y < height; y++)
@@ -424,7 +424,7 @@ namespace Transformer
             missionChipTransforms[0].M22 *= MissionScale;
             missionChipTransforms[0].M33 *= MissionScale;
 
-            float maxScale = (float)Math.Max(missionChipTransforms[0].M11, missionChipTransforms[0].M22);
+            float maxScale = Math.Max(missionChipTransforms[0].M11, missionChipTransforms[0].M22);
             float spacing = missionChipModel.Meshes[0].BoundingSphere.Radius * maxScale * MissionSpacing;
 
             missionChips.Clear();

@@ -71,11 +71,9 @@ namespace Transformer
             Color colStroke = new Color(250, 200, 50);
             Color colFill = new Color(50, 25, 0);
 
-            int[] numberTrials = new int[board.NumberOfPlayer];
-            numberTrials = board.NumberTrials();
+            int[] numberTrials = board.NumberTrials();
 
-            int[] solvedMissions = new int[board.NumberOfPlayer];
-            solvedMissions = board.SolvedMissions();
+            int[] solvedMissions = board.SolvedMissions();
 
 
 

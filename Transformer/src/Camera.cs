@@ -38,7 +38,7 @@ namespace Transformer
 
             Viewport viewport = Transformer.Instance.GraphicsDevice.Viewport;
             projectionMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4,
-                (float)viewport.Width / (float)viewport.Height, 1, FarPlane);
+                (float)viewport.Width / viewport.Height, 1, FarPlane);
             UpdateView();
         }
 

@@ -160,8 +160,8 @@ namespace Transformer
             // Overwrites only the diagonal of the root bone's absolute transform, giving x and y
             // scale 2 and z scale 0.1. Every mesh whose parent bone is 0 is drawn with this in
             // Draw.
-            chipTransforms[0].M11 = 2.0f;
-            chipTransforms[0].M22 = 2.0f;
+            chipTransforms[0].M11 = chipScale;
+            chipTransforms[0].M22 = chipScale;
             chipTransforms[0].M33 = 0.1f;
 
             billboard = new Billboard(Transformer.Instance, "Textures/BillboardBackg");
@@ -182,7 +182,7 @@ namespace Transformer
 
 
             Viewport viewport = Transformer.Instance.GraphicsDevice.Viewport;
-            float aspectRatio = (float)viewport.Width / (float)viewport.Height;
+            float aspectRatio = (float)viewport.Width / viewport.Height;
             this.projectionMatrix = Matrix.CreatePerspectiveFieldOfView(
                                    MathHelper.PiOver4, // 45 degree angle
                                    aspectRatio,
@@ -341,11 +341,11 @@ namespace Transformer
             // starts at u = 4/9, about 0.44.
             if (OptionMemory.MaxDesignColor>maxColor)
             {
-                zoom = 1.0f / (float)OptionMemory.MaxDesignColor;
+                zoom = 1.0f / OptionMemory.MaxDesignColor;
             }
             else
             {
-                zoom = 1.0f / (float)maxColor;
+                zoom = 1.0f / maxColor;
             }
 
             
@@ -375,12 +375,8 @@ namespace Transformer
         {
             result = Guide.BeginShowStorageDeviceSelector(PlayerIndex.One, null, null);
 
-            TopTenContent TT;
-            TT = new TopTenContent();
-
-            
             // Lese altes TT
-            TT = ReadTopTen(missionNumber);
+            TopTenContent TT = ReadTopTen(missionNumber);
 
             // Points are tries, so a score not below rank 10's does not enter the table and nothing
             // is written.
@@ -515,12 +511,12 @@ namespace Transformer
             billboard.Alpha = (1.0f - TransitionPosition);
             bool textureSet = false;
 
-            DrawHelper.SetState(); ;
+            DrawHelper.SetState();
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-            zoomX = (float)spriteBatch.GraphicsDevice.Viewport.Width / 1280f;
-            zoomY = (float)spriteBatch.GraphicsDevice.Viewport.Height / 720f;
+            zoomX = spriteBatch.GraphicsDevice.Viewport.Width / 1280f;
+            zoomY = spriteBatch.GraphicsDevice.Viewport.Height / 720f;
             float zoom;
 
             billboard.ZoomX = 2.8f * zoomX;

@@ -75,7 +75,7 @@ namespace Transformer
             }
             set
             {
-                if (value < 3)
+                if (value < maxPlayer)
                 {
                     numberPlayers = value;
                 }
@@ -321,7 +321,7 @@ namespace Transformer
                 writer.WriteString(MaxColor.ToString());
                 writer.WriteEndElement();
 
-            for (int j = 1; j < 3; j++)
+            for (int j = 1; j < maxPlayer; j++)
             {
                 writer.WriteStartElement("Player" + j.ToString());
                     namePlayer[j] = string.IsNullOrEmpty(namePlayer[j]) ? "Player " + j.ToString() : namePlayer[j];

@@ -387,24 +387,24 @@ namespace Transformer
                 menuEntry.Draw(this, menuPosition, isSelected, gameTime);
 
                 spriteBatch.DrawString(bigFont, options[i], new Vector2(menuPosition.X + (93.0f * scaleX), menuPosition.Y + (12.0f * scaleY)),
-                                                  new Color((byte)50, (byte)25, (byte)0), 0.0f, Vector2.Zero, scale, SpriteEffects.None, 0.4f);
+                                                  new Color(50, 25, 0), 0.0f, Vector2.Zero, scale, SpriteEffects.None, 0.4f);
                 spriteBatch.DrawString(bigFont, options[i], new Vector2(menuPosition.X + (90.0f * scaleX), menuPosition.Y + (15.0f * scaleY)),
-                                                  new Color((byte)250, (byte)200, (byte)50), 0.0f, Vector2.Zero, scale, SpriteEffects.None, 0.4f);
+                                                  new Color(250, 200, 50), 0.0f, Vector2.Zero, scale, SpriteEffects.None, 0.4f);
 
                 float w = menuPosition.X + (610.0f * scaleX);
                 float h = menuPosition.Y + (15.0f * scaleY);
 
                 spriteBatch.DrawString(bigFont, description[i], new Vector2(w + 2, h - 2),
-                                new Color((byte)50, (byte)25, (byte)0), 0.0f, Vector2.Zero, scale * 0.5f, SpriteEffects.None, 0.4f);
+                                new Color(50, 25, 0), 0.0f, Vector2.Zero, scale * 0.5f, SpriteEffects.None, 0.4f);
                 spriteBatch.DrawString(bigFont, description[i], new Vector2(w, h),
-                                                  new Color((byte)250, (byte)200, (byte)50), 0.0f, Vector2.Zero, scale * 0.5f, SpriteEffects.None, 0.4f);
+                                                  new Color(250, 200, 50), 0.0f, Vector2.Zero, scale * 0.5f, SpriteEffects.None, 0.4f);
                 if (i == 4)
                 {
                     h += 30.0f * scaleY;
                     spriteBatch.DrawString(bigFont, description[5], new Vector2(w + 2, h - 2),
-                                                                new Color((byte)50, (byte)25, (byte)0), 0.0f, Vector2.Zero, scale * 0.4f, SpriteEffects.None, 0.4f);
+                                                                new Color(50, 25, 0), 0.0f, Vector2.Zero, scale * 0.4f, SpriteEffects.None, 0.4f);
                     spriteBatch.DrawString(bigFont, description[5], new Vector2(w, h),
-                                                      new Color((byte)250, (byte)200, (byte)50), 0.0f, Vector2.Zero, scale * 0.4f, SpriteEffects.None, 0.4f);
+                                                      new Color(250, 200, 50), 0.0f, Vector2.Zero, scale * 0.4f, SpriteEffects.None, 0.4f);
 
                 }
 

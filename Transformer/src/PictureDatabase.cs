@@ -20,7 +20,7 @@ namespace Transformer
 		{
 			for (int i = 1; i <= PictureCount; i++)
 			{
-				textureNames.Add("Pictures/" + (i).ToString());
+				textureNames.Add("Pictures/" + i.ToString());
 			}
 		}
 		

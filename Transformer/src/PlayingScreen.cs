@@ -281,7 +281,7 @@ namespace Transformer
                             winnerlist.Add(ps);
                         }
 
-                        int[] temp1 = new int[2], temp2 = new int[2];
+                        int[] temp1, temp2;
                         // Bubble sort, descending by solved missions. Swapping only on strictly
                         // fewer keeps tied players in player order. Example: (1,2),(2,5),(3,3)
                         // becomes (2,5),(3,3),(1,2).
